@@ -68,8 +68,9 @@ public class Sorting : MonoBehaviour
     }
     public void anamenuyedon()
     {
-        // Time scale is left as is here; the main menu's play button restores it.
+        // Time scale is global, so it must be reset or the menu stays frozen after a pause.
         SceneManager.LoadScene("MainMenu");
+        Time.timeScale = 1;
     }
     public void devamet()
     {
