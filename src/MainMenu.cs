@@ -30,8 +30,8 @@ public class MainMenu : MonoBehaviour
 
     void Update()
     {
-        e1.transform.Translate(new Vector3(Vector3.right.x, 0, 0) * speed * Time.deltaTime);
-        player.transform.Translate(new Vector3(Vector3.right.x, 0, 0) * 3 * Time.deltaTime);
+        e1.transform.Translate(Vector3.right * speed * Time.deltaTime);
+        player.transform.Translate(Vector3.right * 3 * Time.deltaTime);
     }
 
     public void optionAc()
