@@ -279,7 +279,7 @@ public class PlayerController : MonoBehaviour
             {
                 Transform spawnPoint = spawnPoints[Random.Range(0, spawnPoints.Length)];
                 Vector3 spawnOffset = new Vector3(Random.Range(-maxSpawnOffset, maxSpawnOffset), Random.Range(-maxSpawnOffset, maxSpawnOffset), 0);
-                GameObject healthPack = Instantiate(HealthPackPrefab, spawnPoint.position + spawnOffset, spawnPoint.rotation);
+                Instantiate(HealthPackPrefab, spawnPoint.position + spawnOffset, spawnPoint.rotation);
                 activePacksCount++;
             }
 
@@ -289,7 +289,7 @@ public class PlayerController : MonoBehaviour
             {
                 Transform spawnPoint = spawnPoints[Random.Range(0, spawnPoints.Length)];
                 Vector3 spawnOffset = new Vector3(Random.Range(-maxSpawnOffset, maxSpawnOffset), Random.Range(-maxSpawnOffset, maxSpawnOffset), 0);
-                GameObject ammoPack = Instantiate(AmmoPackPrefab, spawnPoint.position + spawnOffset, spawnPoint.rotation);
+                Instantiate(AmmoPackPrefab, spawnPoint.position + spawnOffset, spawnPoint.rotation);
                 activePacksCount++;
             }
         }
