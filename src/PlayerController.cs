@@ -136,18 +136,18 @@ public class PlayerController : MonoBehaviour
             if (GunActive && KalanMermi > 0)
             {
                 GameObject bullet = Instantiate(Bullet, BulletSpawnPoint.position, BulletSpawnPoint.rotation);
-                Rigidbody2D rb = bullet.GetComponent<Rigidbody2D>();
+                Rigidbody2D bulletRb = bullet.GetComponent<Rigidbody2D>();
                 if (isFacingRight)
                 {
                     bullet.transform.rotation = Quaternion.Euler(0, 0, -90f);
                     // Velocity is set in world space from the spawn point; the rotation is only
                     // visual.
-                    rb.velocity = BulletSpawnPoint.right * bulletSpeed;
+                    bulletRb.velocity = BulletSpawnPoint.right * bulletSpeed;
                 }
                 else
                 {
                     bullet.transform.rotation = Quaternion.Euler(0, 0, 90f);
-                    rb.velocity = -BulletSpawnPoint.right * bulletSpeed;
+                    bulletRb.velocity = -BulletSpawnPoint.right * bulletSpeed;
                 }
                 KalanMermi--;
             }
