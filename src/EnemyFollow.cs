@@ -72,12 +72,11 @@ public class EnemyFollow : MonoBehaviour
     // reported only once per enemy.
     if(Enem0Health<=0)
         {
-            EnemyFollow enemy = GetComponent<EnemyFollow>();
             Rigidbody2D rb = GetComponent<Rigidbody2D>();
             CapsuleCollider2D cl = GetComponent<CapsuleCollider2D>();
             Enemy0.SetTrigger("Dead");
             hasaralanı.SetActive(false);
-            enemy.enabled = false;
+            enabled = false;
             cl.enabled = false;
             // Removing the body stops any further physics pushes while the death animation plays.
             Destroy(rb);
