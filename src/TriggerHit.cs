@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Empty behaviour with no logic in the shown code.
+/// Empty behaviour: Start and Update do nothing.
 /// </summary>
 public class TriggerHit : MonoBehaviour
 {
